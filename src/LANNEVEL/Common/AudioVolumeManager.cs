@@ -1,0 +1,49 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class AudioVolumeManager : MonoBehaviour {
+
+	[SerializeField]
+	private string	itsPrefsKey;
+	[SerializeField]
+	private int		itsDefaultPosition;
+
+	private int		itsCurrentPosition;
+
+	private void Awake() {
+		if( 0 < itsPrefsKey.Length ) {
+			itsCurrentPosition
+				= Mathf.Clamp(PlayerPrefs.GetInt(itsPrefsKey, itsDefaultPosition), 0, 1000);
+		}
+		else {
+			itsCurrentPosition
+				= Mathf.Clamp(itsDefaultPosition, 0, 1000);
+		}
+		SetAudioVolume(itsCurrentPosition);
+	}
+
+	public void SetVolumePosition(int thePosition) {
+		itsCurrentPosition = Mathf.Clamp(thePosition, 0, 1000);
+		SetAudioVolume(itsCurrentPosition);
+	}
+
+	public int LinearToPosition(float theLinearPosition) {
+		return Mathf.RoundToInt(Mathf.Log(theLinearPosition * 100 + 1, 101) * 1000);
+	}
+
+	public int RefVolumePosition() {
+		return itsCurrentPosition;
+	}
+
+	public void SavePrefs() {
+		if( 0 < itsPrefsKey.Length ) {
+			PlayerPrefs.SetInt(itsPrefsKey, itsCurrentPosition);
+		}
+	}
+
+	private void SetAudioVolume(int thePosition) {
+		AudioListener.volume
+			= Mathf.Clamp01((Mathf.Pow(101, thePosition * 0.001f) - 1) / 100);
+	}
+
+}
