@@ -65,8 +65,12 @@ public class Play : IDisposable {
 
 	protected void SetArrow(int theX, int theY, int theDirection) {
 		GameObject theCell = EngineLoop.objects.First(theObject => theObject.name == "GameCell_" + (theY * 20 + theX).ToString("D3"));
-		typeof(GameCellController).GetField("itsDirection", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-			.SetValue(theCell.GetComponent<GameCellController>(), theDirection);
+		Set(theCell.GetComponent<GameCellController>(), "itsDirection", theDirection);
 		theCell.transform.Find("GameCellArrow").localEulerAngles = new Vector3(0, 0, (4 - theDirection) % 4 * 90);
+	}
+
+	// a private field, set by reflection as Unity's loader does
+	protected static void Set(object theTarget, string theField, object theValue) {
+		theTarget.GetType().GetField(theField, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(theTarget, theValue);
 	}
 }
