@@ -8,7 +8,6 @@ namespace UnityEngine {
 	public struct Vector2 {
 		public float x, y;
 		public Vector2(float theX, float theY) { x = theX; y = theY; }
-		public static implicit operator Vector3(Vector2 theVector) { return new Vector3(theVector.x, theVector.y, 0); }
 	}
 
 	public struct Vector3 {
@@ -62,8 +61,7 @@ namespace UnityEngine {
 	}
 
 	public static class Random {
-		private static System.Random itsRandom = new System.Random();
-		public static void InitState(int theSeed) { itsRandom = new System.Random(theSeed); }
+		private static readonly System.Random itsRandom = new System.Random();
 		public static int Range(int theMin, int theMax) { return itsRandom.Next(theMin, theMax); }
 	}
 
@@ -152,7 +150,7 @@ namespace UnityEngine {
 
 	public enum TextureFormat { RGBA32 }
 
-	public enum SpriteMeshType { FullRect, Tight }
+	public enum SpriteMeshType { FullRect }
 
 	// pixels are kept; a new texture is blank
 	public class Texture2D : Object {
@@ -174,11 +172,10 @@ namespace UnityEngine {
 	}
 
 	public class Sprite : Object {
-		public Texture2D texture { get; private set; }
 		public Rect rect { get; private set; }
 
 		public static Sprite Create(Texture2D theTexture, Rect theRect, Vector2 thePivot, float thePixelsPerUnit, uint theExtrude, SpriteMeshType theMeshType) {
-			return new Sprite { texture = theTexture, rect = theRect };
+			return new Sprite { rect = theRect };
 		}
 
 		public static Sprite Create(Texture2D theTexture, Rect theRect, Vector2 thePivot, float thePixelsPerUnit, uint theExtrude, SpriteMeshType theMeshType, Vector4 theBorder) {

@@ -41,7 +41,7 @@ namespace UnityEngine.UI {
 	}
 
 	public class Selectable : Behaviour {
-		public enum Transition { None, ColorTint, SpriteSwap, Animation }
+		public enum Transition { ColorTint, SpriteSwap }
 
 		public bool interactable = true;
 		public Graphic targetGraphic;
