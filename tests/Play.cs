@@ -1,8 +1,8 @@
 using System;
-using Xunit;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Xunit;
 
 // plays MainScene as a person would, in a fresh data folder, through the example's commands
 public class Play : IDisposable {
@@ -48,7 +48,11 @@ public class Play : IDisposable {
 
 	// the line of cell (x, y) and of its arrow
 	protected string Cell(int theX, int theY) {
-		return Player.Show("GameCell_" + (theY * 20 + theX).ToString("D3"));
+		return Player.Show(CellName(theX, theY));
+	}
+
+	private static string CellName(int theX, int theY) {
+		return "GameCell_" + (theY * 20 + theX).ToString("D3");
 	}
 
 	protected static T Find<T>(string theName) {
@@ -64,8 +68,8 @@ public class Play : IDisposable {
 	}
 
 	protected void SetArrow(int theX, int theY, int theDirection) {
-		GameObject theCell = EngineLoop.objects.First(theObject => theObject.name == "GameCell_" + (theY * 20 + theX).ToString("D3"));
-		Set(theCell.GetComponent<GameCellController>(), "itsDirection", theDirection);
+		GameCellController theCell = Find<GameCellController>(CellName(theX, theY));
+		Set(theCell, "itsDirection", theDirection);
 		theCell.transform.Find("GameCellArrow").localEulerAngles = new Vector3(0, 0, (4 - theDirection) % 4 * 90);
 	}
 
