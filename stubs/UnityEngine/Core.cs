@@ -26,7 +26,7 @@ namespace UnityEngine {
 		public static GameObject Instantiate(GameObject theOriginal, Transform theParent) {
 			GameObject theClone = Clone(theOriginal, theParent);
 			foreach( MonoBehaviour theBehaviour in theClone.GetComponentsInChildren<MonoBehaviour>(false) ) {
-				theBehaviour.Awake();
+				theBehaviour.AwakeOnce();
 			}
 			return theClone;
 		}
@@ -179,7 +179,7 @@ namespace UnityEngine {
 			return theCoroutine;
 		}
 
-		internal void Awake() {
+		internal void AwakeOnce() {
 			if( !isAwoken ) {
 				isAwoken = true;
 				Call("Awake");
@@ -267,7 +267,7 @@ namespace UnityEngine {
 			itsTime = itsFrame / 60.0;
 			for( int i = 0; i < itsComponents.Count; i++ ) {
 				if( itsComponents[i] is MonoBehaviour theBehaviour && theBehaviour && theBehaviour.gameObject.activeInHierarchy ) {
-					theBehaviour.Awake();
+					theBehaviour.AwakeOnce();
 				}
 			}
 			for( int i = 0; i < itsComponents.Count; i++ ) {
