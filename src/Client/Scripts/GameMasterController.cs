@@ -86,7 +86,7 @@ public class GameMasterController : MonoBehaviour {
 				itsAudioButton.SetInteractable(false);
 				itsWinSizeButton.SetInteractable(false);
 				itsQuitRequest = true;
-			};
+			}
 		}
 	}
 

@@ -59,7 +59,7 @@ public class GlobalFader : MonoBehaviour {
 
 	public static void FadeIn(float theFadeTime, System.Action theDoneSignal) {
 		if( itsPhase == enumFaderPhase.CLOSE ) {
-			itsFadeSpeed = 1 / Mathf.Clamp(theFadeTime, 0.1f, 10.0f);;
+			itsFadeSpeed = 1 / Mathf.Clamp(theFadeTime, 0.1f, 10.0f);
 			itsDoneSignal = theDoneSignal;
 			itsPhase = enumFaderPhase.FADEIN;
 			itsInstance.StartCoroutine(itsInstance.FadeInSequence());
@@ -100,7 +100,7 @@ public class GlobalFader : MonoBehaviour {
 	public static void FadeOut(float theFadeTime, Color theTargetColor, System.Action theDoneSignal) {
 		if( itsPhase == enumFaderPhase.OPEN ) {
 			itsFadeColor = theTargetColor;
-			itsFadeSpeed = 1 / Mathf.Clamp(theFadeTime, 0.1f, 10.0f);;
+			itsFadeSpeed = 1 / Mathf.Clamp(theFadeTime, 0.1f, 10.0f);
 			itsDoneSignal = theDoneSignal;
 			itsPhase = enumFaderPhase.FADEOUT;
 			itsInstance.StartCoroutine(itsInstance.FadeOutSequence());
@@ -136,7 +136,7 @@ public class GlobalFader : MonoBehaviour {
 	public static void FadeColor(float theFadeTime, Color theTargetColor, System.Action theDoneSignal) {
 		if( itsPhase == enumFaderPhase.CLOSE ) {
 			itsFadeColor = theTargetColor;
-			itsFadeSpeed = 1 / Mathf.Clamp(theFadeTime, 0.1f, 10.0f);;
+			itsFadeSpeed = 1 / Mathf.Clamp(theFadeTime, 0.1f, 10.0f);
 			itsDoneSignal = theDoneSignal;
 			itsPhase = enumFaderPhase.FADECOLOR;
 			itsInstance.StartCoroutine(itsInstance.FadeColorSequence());
