@@ -24,8 +24,7 @@ public static class BitArreyUtil {
 		int n0 = thePosition / 8;
 		int n1 = thePosition % 8;
 		if( n0 < theByteArrey.Length ) {
-			theResult = (0 < (theByteArrey[n0] & theBitTableP[n1]))
-				? true : false;
+			theResult = 0 < (theByteArrey[n0] & theBitTableP[n1]);
 		}
 		return theResult;
 	}
@@ -34,7 +33,7 @@ public static class BitArreyUtil {
 		int p = thePosition + theLength - 1;
 		int v = theValue;
 		for(int i = 0; i < theLength; i++) {
-			SetBit(theByteArrey, p - i, (0 < v % 2) ? true : false);
+			SetBit(theByteArrey, p - i, 0 < v % 2);
 			v = v / 2;
 		}
 	}
@@ -43,7 +42,7 @@ public static class BitArreyUtil {
 		int	v = 0;
 		for(int i = 0; i < theLength; i++) {
 			v *= 2;
-			if( true == GetBit(theByteArrey, thePosition + i) ) {
+			if( GetBit(theByteArrey, thePosition + i) ) {
 				v += 1;
 			}
 		}

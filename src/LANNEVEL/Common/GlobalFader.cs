@@ -156,8 +156,7 @@ public class GlobalFader : MonoBehaviour {
 		yield return null;
 		while( theRate < 1.0f ) {
 			theRate += itsFadeSpeed * Time.deltaTime;
-			Color	theColor = Color.Lerp(theStartColor, itsFadeColor, theRate);
-			itsImage.color = theColor;
+			itsImage.color = Color.Lerp(theStartColor, itsFadeColor, theRate);
 			yield return null;
 		}
 		itsPhase = enumFaderPhase.CLOSE;

@@ -67,7 +67,7 @@ public class HelpManager : MonoBehaviour {
 
 		float bx = 0;
 		for(int i = 1; i < 5; i++) {
-			Transform tabl = itsPanel.transform.Find("PageLabel" + (int)i);
+			Transform tabl = itsPanel.transform.Find("PageLabel" + i);
 			imgr = new Rect(bx + 4, 1 +  1, 128 - 8, 60);
 			tabl.GetComponent<Image>().sprite
 				= Sprite.Create(tex, imgr, pvot, pcel, 0, smt);
