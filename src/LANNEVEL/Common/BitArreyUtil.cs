@@ -1,8 +1,8 @@
 public static class BitArreyUtil {
-	private static readonly byte[] theBitTableP = new byte[8] {
+	private static readonly byte[] itsBitTableP = new byte[8] {
 		  1,   2,   4,   8,   16,  32,  64, 128
 	};
-	private static readonly byte[] theBitTableN = new byte[8] {
+	private static readonly byte[] itsBitTableN = new byte[8] {
 		254, 253, 251, 247, 239, 223, 191, 127
 	};
 
@@ -11,10 +11,10 @@ public static class BitArreyUtil {
 		int	n1 = thePosition % 8;
 		if( n0 < theByteArrey.Length ) {
 			if( theValue ) {
-				theByteArrey[n0] |= theBitTableP[n1];
+				theByteArrey[n0] |= itsBitTableP[n1];
 			}
 			else {
-				theByteArrey[n0] &= theBitTableN[n1];
+				theByteArrey[n0] &= itsBitTableN[n1];
 			}
 		}
 	}
@@ -24,7 +24,7 @@ public static class BitArreyUtil {
 		int n0 = thePosition / 8;
 		int n1 = thePosition % 8;
 		if( n0 < theByteArrey.Length ) {
-			theResult = 0 < (theByteArrey[n0] & theBitTableP[n1]);
+			theResult = 0 < (theByteArrey[n0] & itsBitTableP[n1]);
 		}
 		return theResult;
 	}

@@ -45,8 +45,8 @@ public class HelpManager : MonoBehaviour {
 	}
 
 	private void MakeSprites() {
-		Vector2 pvot = new Vector2(0.5f, 0.5f);
-		float	pcel = 100.0f;
+		Vector2 pivot = new Vector2(0.5f, 0.5f);
+		float	ppu = 100.0f;
 		SpriteMeshType smt = SpriteMeshType.FullRect;
 		itsHelpContents = new Sprite[4];
 		Texture2D tex = AlphaTextureUtil.MakeWhiteTexture(itsAlphaTexture);
@@ -54,7 +54,7 @@ public class HelpManager : MonoBehaviour {
 			for(int y = 0; y < 2; y++) {
 				int	i = y * 2 + x;
 				Rect r = new Rect(x * 512 + 1, 544 - y * 480, 512 - 2, 480);
-				itsHelpContents[i] = Sprite.Create(tex, r, pvot, pcel, 0, smt);
+				itsHelpContents[i] = Sprite.Create(tex, r, pivot, ppu, 0, smt);
 			}
 		}
 		itsContent.sprite = itsHelpContents[itsCurrentPage];
@@ -63,14 +63,14 @@ public class HelpManager : MonoBehaviour {
 		Transform title = itsPanel.transform.Find("HelpLabel");
 		imgr = new Rect(514, 1 +  1, 512 - 4, 60);
 		title.GetComponent<Image>().sprite
-			= Sprite.Create(tex, imgr, pvot, pcel, 0, smt);
+			= Sprite.Create(tex, imgr, pivot, ppu, 0, smt);
 
 		float bx = 0;
 		for(int i = 1; i < 5; i++) {
 			Transform tabl = itsPanel.transform.Find("PageLabel" + i);
 			imgr = new Rect(bx + 4, 1 +  1, 128 - 8, 60);
 			tabl.GetComponent<Image>().sprite
-				= Sprite.Create(tex, imgr, pvot, pcel, 0, smt);
+				= Sprite.Create(tex, imgr, pivot, ppu, 0, smt);
 			bx += 128; 
 		}
 	}

@@ -7,11 +7,11 @@ public class UiSpriteSetup : MonoBehaviour {
 		Sprite[]	digits = GameSpriteProvider.GetDigits();
 		Sprite[]	buttons = GameSpriteProvider.GetButtons();
 		Transform	root = transform;
-		Transform	rkind = root.Find("RemainDisplay"); 
+		Transform	remain = root.Find("RemainDisplay"); 
 		Transform	score = root.Find("ScoreDisplay"); 
-		rkind.GetComponent<NumberDisplay>().SetDigitSprites(digits);
+		remain.GetComponent<NumberDisplay>().SetDigitSprites(digits);
 		score.GetComponent<NumberDisplay>().SetDigitSprites(digits);
-		rkind.Find("Label").GetComponent<Image>().sprite
+		remain.Find("Label").GetComponent<Image>().sprite
 			= GameSpriteProvider.GetRemainLabel();
 		score.Find("Label").GetComponent<Image>().sprite
 			= GameSpriteProvider.GetScoreLabel();
