@@ -27,12 +27,12 @@ public class GameCellController : MonoBehaviour {
 	[ SerializeField ] private GameCellController[] itsNeighbors = new GameCellController[4];
 	[ SerializeField ] private bool itsTestFlag = false;
 	// constant data
-	[ SerializeField ] private readonly static Vector3[] itsEulerTable = { new Vector3(0, 0, 0), new Vector3(0, 0, 270), new Vector3(0, 0, 180), new Vector3(0, 0, 90) };
-	[ SerializeField ] private readonly static Color[] itsArrowColor = { Color.black, Color.red };
+	private readonly static Vector3[] itsEulerTable = { new Vector3(0, 0, 0), new Vector3(0, 0, 270), new Vector3(0, 0, 180), new Vector3(0, 0, 90) };
+	private readonly static Color[] itsArrowColor = { Color.black, Color.red };
 	// common parameter
-	[ SerializeField ] private static float itsCutDelay = 0.125f;
+	private static float itsCutDelay = 0.125f;
 	// member function set
-	[ SerializeField ] private static System.Action<int> itsCutSignal;
+	private static System.Action<int> itsCutSignal;
 
     // ==========
     //  overrides

@@ -26,7 +26,7 @@ public class GameFieldController : MonoBehaviour {
 	[ SerializeField ] private float itsGameBusyTime = 0.0f;
 	[ SerializeField ] private bool itsGameEndFlag = false;
 	[ SerializeField ] private enumFieldPhase itsPhase = enumFieldPhase.INIT;
-	[ SerializeField ] private System.Action itsGameEndSignal;
+	private System.Action itsGameEndSignal;
 
 	// ==========
 	//  overrides
