@@ -4,7 +4,7 @@ using Xunit;
 
 public class JobTests : Play {
 	[Fact]
-	public void J1_OpenShowsTheReadyScreenWithRecordsAndVolumeOfAnEarlierRun() {
+	public void OpenShowsTheReadyScreenWithRecordsAndVolumeOfAnEarlierRun() {
 		HighScoreTable theTable = new HighScoreTable(8);
 		theTable.ClearTable();
 		theTable.TestScore(1234);
@@ -26,7 +26,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J2_StartPlacesTheFieldWithOnlyTheEdgeOpen() {
+	public void StartPlacesTheFieldWithOnlyTheEdgeOpen() {
 		StartGame();
 		for( int i = 0; i < 400; i++ ) {
 			string theCell = Cell(i % 20, i / 20);
@@ -41,7 +41,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J3_ClickCutsAlongTheArrowsAndOpensTheOtherNeighbours() {
+	public void ClickCutsAlongTheArrowsAndOpensTheOtherNeighbours() {
 		StartGame();
 		Arrows("0 5 R, 1 5 R, 2 5 U, 2 6 L, 1 6 L, 0 6 L");
 		Do("click 0 5");
@@ -60,7 +60,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J4_CellsCutOffFromTheEdgeFadeForPointsAndCuts() {
+	public void CellsCutOffFromTheEdgeFadeForPointsAndCuts() {
 		StartGame();
 		Arrows("1 0 R, 2 0 R, 3 0 U, 3 1 U, 3 2 U, 3 3 L, 2 3 L, 1 3 L, 0 3 D, 0 2 D, 0 1 L");
 		Do("click 1 0", "wait 3");
@@ -74,7 +74,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J5_NothingLeftToCutEndsTheGameWithBonusRankAndNewRecord() {
+	public void NothingLeftToCutEndsTheGameWithBonusRankAndNewRecord() {
 		StartGame();
 		for( int i = 1; i < 20; i++ ) {
 			Arrows($"{i} 0 L, 0 {i - 1} U, {i - 1} 19 R, 19 {i} D");
@@ -95,7 +95,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J6_QuitEndsTheRunOrTheGame() {
+	public void QuitEndsTheRunOrTheGame() {
 		Do("press QuitButton", "wait 1");
 		Assert.True(EngineLoop.hasQuit);
 		Open();
@@ -109,7 +109,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J7_HelpShowsItsPagesByTab() {
+	public void HelpShowsItsPagesByTab() {
 		Do("press HelpButton", "wait 1");
 		string thePanel = Player.Show("HelpPanel");
 		Assert.Contains("HelpContent sprite 1,544,510,480", thePanel);
@@ -124,7 +124,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J8_RecordShowsTheTableWithoutMarkAndMessage() {
+	public void RecordShowsTheTableWithoutMarkAndMessage() {
 		Do("press RecordButton", "wait 1");
 		string thePanel = Player.Show("RecordPanel");
 		Assert.Contains("Record8", thePanel);
@@ -135,7 +135,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J9_AudioSliderSetsShowsAndSavesTheVolume() {
+	public void AudioSliderSetsShowsAndSavesTheVolume() {
 		Do("press AudioButton", "slide AudioVolumeSlider 500", "wait 0.05");
 		Assert.Contains("Setting playing", Player.Show("Setting"));
 		Assert.Contains("AudioVolumeDisplay \"50\"", Player.Show("AudioVolumeDisplay"));
@@ -150,7 +150,7 @@ public class JobTests : Play {
 	}
 
 	[Fact]
-	public void J10_WindowSizeTogglesSetTheScreen() {
+	public void WindowSizeTogglesSetTheScreen() {
 		Do("press WinSizeButton");
 		Assert.Contains("WinSize2 interactable on", Player.Show("WinSize2"));
 		Do("press WinSize3");

@@ -3,7 +3,8 @@ using UnityEngine;
 using Xunit;
 
 // the rules the jobs rest on; fading (n*n, floor(sqrt n), 99999), the end when nothing is left
-// and Quit in a game are caught by J4, J5 and J6
+// and Quit in a game are caught by the job tests CellsCutOffFromTheEdgeFadeForPointsAndCuts,
+// NothingLeftToCutEndsTheGameWithBonusRankAndNewRecord and QuitEndsTheRunOrTheGame
 public class RuleTests : Play {
 	[Fact]
 	public void HighScoreTablePlacesScoresAndAFileOfAnotherLengthClearsIt() {
